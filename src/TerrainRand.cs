@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Runs in edit mode too; holds only settings.
+/// </summary>
+[ExecuteInEditMode]
+public class TerrainRand : MonoBehaviour
+{
+    public GameObject prefab;
+
+    public float randomRotationX;
+    public float randomRotationY;
+    public float randomRotationZ;
+
+    public int count = 1000;
+
+}
