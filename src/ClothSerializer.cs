@@ -42,7 +42,7 @@ public class ClothSerializer : Photon.MonoBehaviour
         }
     }
 
-    void OnEnabled()
+    void OnEnable()
     {
         myPicker = GetComponent<ClothPicker>();
         if (photonView.isMine)

@@ -579,11 +579,11 @@ public class ControlObject : Photon.MonoBehaviour
 
                 if (x == 0)
                 {
-                    PhotonNetwork.InstantiateSceneObject(Items[4].name, pos + Random.insideUnitSphere + Vector3.up * 2f, Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(ItemList[4].name, pos + Random.insideUnitSphere + Vector3.up * 2f, Quaternion.identity, 0, null);
                 }
                 else if (ammoItem != -1)
                 {
-                    PhotonNetwork.InstantiateSceneObject(Items[ammoItem].name, pos + Random.insideUnitSphere, Quaternion.identity, 0, null);
+                    PhotonNetwork.InstantiateSceneObject(ItemList[ammoItem].name, pos + Random.insideUnitSphere, Quaternion.identity, 0, null);
                 }
                 yield return new WaitForSeconds(0.1f);
             }
@@ -1132,7 +1132,7 @@ public class ControlObject : Photon.MonoBehaviour
         RankPoint = 20f / ((1f + enemies * 1f) / StartPlayerCount);
         RankScore.text = Mathf.FloorToInt(RankPoint).ToString();
         KillPoint = KillCount * 50f;
-        queryMultipler = enemies == 0 ? 2 : 1 - enemies / StartPlayerCount;
+        queryMultipler = enemies == 0 ? 2 : 1 - enemies * 1f / StartPlayerCount;
         PointTotal = queryMultipler * (KillPoint + RankPoint + dmgTotal);
         TotalPointText.text = Mathf.FloorToInt(PointTotal).ToString();
         GiveScore();

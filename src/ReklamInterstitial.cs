@@ -12,6 +12,7 @@ public class ReklamInterstitial : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        MobileAds.Initialize("YOUR_ADMOB_APP_ID");
         ReqReklam();
     }
     void ReqReklam()
