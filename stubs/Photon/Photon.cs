@@ -174,7 +174,7 @@ public static class PhotonNetwork
     public static bool JoinRandomRoom()
     {
         if (!connected || room != null) return false;
-        Later("OnPhotonRandomJoinFailed", new object[] { (short)32760, "No match found" });
+        Later("OnPhotonRandomJoinFailed", (object)new object[] { (short)32760, "No match found" });
         return true;
     }
 
@@ -252,6 +252,12 @@ public static class PhotonNetwork
         PhotonView view = go.GetComponent<PhotonView>();
         Engine.SendAll(go, "OnPhotonInstantiate", new PhotonMessageInfo { sender = player, photonView = view });
         return go;
+    }
+
+    /// <summary>Stand-in only: what another client's Instantiate makes here.</summary>
+    public static GameObject InstantiateAsOther(string prefabName, Vector3 position, PhotonPlayer other)
+    {
+        return Spawn(prefabName, position, Quaternion.identity, other.ID);
     }
 
     /// <summary>Stand-in only: another client joins or leaves the room.</summary>

@@ -90,6 +90,9 @@ namespace UnityEngine
             return list;
         }
 
+        /// <summary>Stand-in only: every object of the scene, inactive ones too.</summary>
+        public static GameObject[] SceneObjects() { return objects.ToArray(); }
+
         /// <summary>Every live behaviour of the scene that is enabled on an active object.</summary>
         public static List<MonoBehaviour> ActiveBehaviours()
         {

@@ -85,6 +85,14 @@ namespace UnityEngine
             return default(T);
         }
 
+        public T[] GetComponents<T>()
+        {
+            List<T> found = new List<T>();
+            foreach (Component c in components)
+                if (c is T t && !c.destroyed) found.Add(t);
+            return found.ToArray();
+        }
+
         public Component AddComponent(Type type)
         {
             Component c = (Component)Activator.CreateInstance(type, true);
