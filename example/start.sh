@@ -10,4 +10,4 @@ trap 'kill $server' EXIT
 sleep 1
 export UNITY_WWW_MAP="https://play.google.com/store/apps/details|http://127.0.0.1:$port/store.html"
 export UNITY_PLAYERPREFS=${UNITY_PLAYERPREFS:-$(mktemp -d)/PlayerPrefs.json}
-dotnet run --project example -- "${1:-example/demo.txt}"
+if [ "${1:-}" = "-" ]; then dotnet run --project example; else dotnet run --project example -- "${1:-example/demo.txt}"; fi

@@ -195,6 +195,7 @@ public class MenuTests : Play
         Run("frames 1");
         Assert.Contains(loading.tip.text, loading.tips);
         Assert.Equal("CharacterCreator", Scene());
+        Run("frames 1");
         ClothPicker preview = Get<ClothPicker>("Preview");
         Assert.True(preview.Hairs[1].activeSelf);
         Assert.False(preview.Hairs[0].activeSelf);
@@ -207,5 +208,30 @@ public class MenuTests : Play
     {
         Run("frames 1");
         Assert.True(Logged("Mobile ads initialized"));
+    }
+
+    [Fact]
+    public void StoreRestoresNoReceiptsRefusesPurchasesAndGrantsProcessedOnes()
+    {
+        PlayerPrefs.SetInt("char9", 1);
+        PlayerPrefs.SetInt("Gender", 9);
+        Run("frames 1", "press MenuEngine OpenCharacter", "frames 3");
+        Assert.False(PlayerPrefs.HasKey("char9"));
+        Assert.Equal(0, PlayerPrefs.GetInt("Gender"));
+        Run("press Market BuyProduct 500sp");
+        Assert.True(Logged("Purch Failed : 500sp"));
+        Assert.Equal(0, PlayerPrefs.GetInt("rpdepot"));
+        Purchaser store = Get<Purchaser>("Market");
+        store.ProcessPurchase(new PurchaseEventArgs(new Product("5000sp", ProductType.Consumable, true)));
+        store.ProcessPurchase(new PurchaseEventArgs(new Product("noads", ProductType.NonConsumable, true)));
+        store.ProcessPurchase(new PurchaseEventArgs(new Product("dark_girl", ProductType.NonConsumable, true)));
+        Assert.Equal(5000, PlayerPrefs.GetInt("rpdepot"));
+        Assert.Equal(2, PlayerPrefs.GetInt("ADS"));
+        Assert.False(Active("NoAdsOffer"));
+        Assert.False(Find("CharButton9").transform.GetChild(0).gameObject.activeSelf);
+        Run("press Market OpenMarketCloth");
+        Assert.True(Active("MarketCloth"));
+        Run("press Market CloseMarketCloth");
+        Assert.False(Active("MarketCloth") || Active("MenuPanel"));
     }
 }
