@@ -160,7 +160,7 @@ public static class Prefabs
     {
         return Each(count, i =>
         {
-            GameObject c = Obj(kind + i, parent);
+            GameObject c = Obj(kind + i, parent, false);
             c.Add<SkinnedMeshRenderer>();
             return c;
         });

@@ -15,7 +15,7 @@ public class WeaponBase : MonoBehaviour
     public int magazine = 30;
     public int bullets;
     public float recoilPerShot = 0.05f;
-    public float recoilRecovery = 0.5f;
+    public float recoilRecovery = 0.2f;
     public int ammoType = 4;
     public float range = 150f;
     // Degrees off the camera's forward that still count as a hit.
