@@ -179,6 +179,7 @@ public static class Scenes
         RewardedAds rewarded = canvas.Add<RewardedAds>();
         canvas.Add<ReklamInterstitial>();
         Picture("CrossHairBig", canvas);
+        Ui("AdsWait", Ui("ADSPanel_1", canvas), false);
 
         WorkerInGame worker = gameengine.Add<WorkerInGame>();
         worker.playerPrefab = Each(Prefabs.Characters, i => Prefabs.Players[i].transform);

@@ -42,9 +42,9 @@ public class GameTests : Play
     public void TheTestMatchCountsDownClosesTheRoomAndBoardsEveryone()
     {
         EnterGame();
-        Run("seconds 55");
+        Run("seconds 59");
         Assert.False(Active("TestButton"));
-        Run("seconds 3");
+        Run("seconds 1.1");
         Assert.True(Active("TestButton"));
         Run("press MyGameCanvas StartTest", "frames 2");
         Assert.Equal("Game Starts in 9", Canvas.InfoText.text);

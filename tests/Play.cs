@@ -83,8 +83,10 @@ public abstract class Play
     protected void EnterGame()
     {
         Run("seconds 1", "set NamePicker InputField.text Ali", "press MenuEngine SubmitName", "seconds 1",
-            "press MenuEngine StartMatch", "seconds 46");
+            "press MenuEngine StartMatch", "seconds 40");
+        for (int i = 0; i < 300 && Scene() != "Game"; i++) host.Frames(1);
         Assert.Equal("Game", Scene());
+        host.Frames(1);
     }
 
     /// <summary>The test match's countdown runs out: everyone is on board.</summary>
