@@ -113,7 +113,6 @@ public class FightTests : Play
     [Fact]
     public void TheStickWalksRunKeepsGoingCrouchSwitchesTheIconAndTheInventoryStopsWalking()
     {
-        Run("frames 1", "set SensSlider Slider.value 2", "press MenuEngine SensChanger");
         EnterGame();
         Vector3 start = Me.transform.position;
         Canvas.Walker(new Vector2(0, 1));
@@ -130,13 +129,22 @@ public class FightTests : Play
         Canvas.Walker(new Vector2(1, 1));
         Assert.Equal(0f, Me.xAxis);
         Assert.Equal(Vector3.one, Canvas.InventoryLayer.localScale);
-        float yaw = Me.transform.eulerAngles.y;
-        Run("pointer 100 100 down", "frames 2", "pointer 163 100 down", "frames 2", "pointer 163 100");
-        Assert.Equal(yaw + 63f * 2.54f / 320f * 2f * 30f, Me.transform.eulerAngles.y, 1);
         Run("press MyGameCanvas Jump", "frames 3");
         Assert.True(Me.controller.Jumping && Me.transform.position.y > 0f);
         Run("seconds 2");
         Assert.False(Me.controller.Jumping);
+    }
+
+    [Fact]
+    public void TheMenusSensitivityIsSavedShownAndTurnsTheGamesCamera()
+    {
+        Run("frames 1", "set SensSlider Slider.value 2", "press MenuEngine SensChanger");
+        Assert.Equal(2f, PlayerPrefs.GetFloat("Sens"));
+        Assert.Equal("100", Get<MenuEngine>("MenuEngine").SensText.text);
+        EnterGame();
+        float yaw = Me.transform.eulerAngles.y;
+        Run("pointer 100 100 down", "frames 2", "pointer 163 100 down", "frames 2", "pointer 163 100");
+        Assert.Equal(yaw + 63f * 2.54f / 320f * 2f * 30f, Me.transform.eulerAngles.y, 1);
     }
 
     [Fact]

@@ -35,6 +35,9 @@ namespace UnityEngine.Purchasing
     public class ProductCollection
     {
         internal readonly List<Product> all = new List<Product>();
+        public ProductCollection() { }
+        /// <summary>Stand-in only: a test's own store, holding the products it makes.</summary>
+        public ProductCollection(params Product[] products) { all.AddRange(products); }
         public Product WithID(string id) { return all.Find(p => p.definition.id == id); }
     }
 
