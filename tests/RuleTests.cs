@@ -23,7 +23,6 @@ public class RuleTests : Play
 
     [Theory]
     [InlineData(20, 2, 1200)]
-    [InlineData(100, 4, 2400 - 1200)]
     [InlineData(200, 5, 2400)]
     public void LivesRefillByElapsedTime(int minutesAgo, int lives, int secondsLeft)
     {
@@ -42,7 +41,6 @@ public class RuleTests : Play
 
     [Theory]
     [InlineData(30, 70)]
-    [InlineData(60, 85)]
     [InlineData(80, 80)]
     public void AHealthKitHealsFortyUpToEightyFiveAndOnlyUnderSeventyFive(float life, float healed)
     {

@@ -90,7 +90,6 @@ namespace UnityEngine
         public float minDistance = 1f;
         public float maxDistance = 500f;
         public AudioRolloffMode rolloffMode;
-        public AudioClip clip;
         public bool isPlaying { get; private set; }
 
         public void Play() { isPlaying = true; }

@@ -34,8 +34,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int sleepTimeout { get; set; }
-        public static int width { get { return 1920; } }
-        public static int height { get { return 1080; } }
         public static float dpi { get; set; } = 320f;
     }
 
