@@ -188,6 +188,10 @@ public class FightTests : Play
         Assert.False(Active("Pedals"));
         Assert.Equal(car.OutSlots[0].position, Me.transform.position);
         Assert.Equal(0, car.DriverPos.childCount);
+        Run("press Car GetIn 2", "frames 1");
+        Assert.True(car.Slot2 && !Me.controller.Driving);
+        Run("press MyGameCanvas GetOutOfCar", "frames 1");
+        Assert.Equal(car.OutSlots[1].position, Me.transform.position);
         Run("press Car GetIn 1", "frames 1");
         car.CarHitted(2, 499f);
         Assert.False(car.Exploded);
