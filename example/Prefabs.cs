@@ -110,18 +110,7 @@ public static class Prefabs
         pb.controller = p.Add<Controller>();
         pb.controller.DiveSound = WindSound;
 
-        GameObject clothes = Obj("Clothes", p);
-        ClothPicker picker = p.Add<ClothPicker>();
-        picker.Hairs = Cloth("Hair", 2, clothes);
-        picker.Tops = Cloth("Top", 2, clothes);
-        picker.Pants = Cloth("Pant", 2, clothes);
-        picker.Shoes = Cloth("Shoe", 2, clothes);
-        picker.Bags = Cloth("Bag", 1, clothes);
-        picker.Packs = Cloth("Pack", 1, clothes);
-        picker.Vests = Cloth("Vest", 1, clothes);
-        picker.Helmets = Cloth("Helmet", 3, clothes);
-        picker.Masks = Cloth("Mask", 1, clothes);
-        picker.Glases = Cloth("Glass", 1, clothes);
+        Clothes(p);
         p.Add<ClothSerializer>();
         DanceAnimator dance = p.Add<DanceAnimator>();
         dance.standart = Blank<RuntimeAnimatorController>("Standart");
@@ -154,6 +143,23 @@ public static class Prefabs
         hud.weaponIcon = Picture("WeaponIcon", hudPanel);
         hud.centerCross = Picture("CenterCross", Ui("CrossPanel", Ui("CrossCanvas", p)));
         return p;
+    }
+
+    /// <summary>The clothes a character can wear, each hidden until ClothPicker picks it.</summary>
+    public static void Clothes(GameObject owner)
+    {
+        GameObject clothes = Obj("Clothes", owner);
+        ClothPicker picker = owner.Add<ClothPicker>();
+        picker.Hairs = Cloth("Hair", 2, clothes);
+        picker.Tops = Cloth("Top", 2, clothes);
+        picker.Pants = Cloth("Pant", 2, clothes);
+        picker.Shoes = Cloth("Shoe", 2, clothes);
+        picker.Bags = Cloth("Bag", 1, clothes);
+        picker.Packs = Cloth("Pack", 1, clothes);
+        picker.Vests = Cloth("Vest", 1, clothes);
+        picker.Helmets = Cloth("Helmet", 3, clothes);
+        picker.Masks = Cloth("Mask", 1, clothes);
+        picker.Glases = Cloth("Glass", 1, clothes);
     }
 
     static GameObject[] Cloth(string kind, int count, GameObject parent)

@@ -95,18 +95,7 @@ public static class Scenes
             return c.transform;
         });
 
-        GameObject preview = Obj("Preview");
-        ClothPicker picker = preview.Add<ClothPicker>();
-        picker.Hairs = Cloth(preview, "Hair", 2);
-        picker.Tops = Cloth(preview, "Top", 2);
-        picker.Pants = Cloth(preview, "Pant", 2);
-        picker.Shoes = Cloth(preview, "Shoe", 2);
-        picker.Bags = Cloth(preview, "Bag", 1);
-        picker.Packs = Cloth(preview, "Pack", 1);
-        picker.Vests = Cloth(preview, "Vest", 1);
-        picker.Helmets = Cloth(preview, "Helmet", 3);
-        picker.Masks = Cloth(preview, "Mask", 1);
-        picker.Glases = Cloth(preview, "Glass", 1);
+        Prefabs.Clothes(Obj("Preview"));
 
         GameObject market = Ui("Market", canvas);
         Purchaser purchaser = market.Add<Purchaser>();
@@ -114,16 +103,6 @@ public static class Scenes
         Ui("MarketCloth", market, false);
         purchaser.Infit = Ui("InfinityLivesOffer", canvas);
         purchaser.ads = Ui("NoAdsOffer", canvas);
-    }
-
-    static GameObject[] Cloth(GameObject parent, string kind, int count)
-    {
-        return Each(count, i =>
-        {
-            GameObject c = Obj(kind + i, parent);
-            c.Add<SkinnedMeshRenderer>();
-            return c;
-        });
     }
 
     static void Game()

@@ -37,7 +37,6 @@ public class PhotonPlayer
 
 public class Room
 {
-    public string Name;
     public int MaxPlayers;
     public bool IsOpen = true;
     public bool IsVisible = true;
@@ -53,7 +52,6 @@ public class TypedLobby { }
 public struct PhotonMessageInfo
 {
     public PhotonPlayer sender;
-    public PhotonView photonView;
 }
 
 public class PhotonStream
@@ -107,14 +105,14 @@ public class PhotonView : UnityEngine.MonoBehaviour
     public object[] Serialize()
     {
         PhotonStream stream = new PhotonStream(true, null);
-        Engine.SendAll(gameObject, "OnPhotonSerializeView", stream, new PhotonMessageInfo { sender = PhotonNetwork.player, photonView = this });
+        Engine.SendAll(gameObject, "OnPhotonSerializeView", stream, new PhotonMessageInfo { sender = PhotonNetwork.player });
         return stream.ToArray();
     }
 
     /// <summary>Reads a stream that another client's copy of this view wrote.</summary>
     public void Deserialize(object[] data, PhotonPlayer sender)
     {
-        Engine.SendAll(gameObject, "OnPhotonSerializeView", new PhotonStream(false, data), new PhotonMessageInfo { sender = sender, photonView = this });
+        Engine.SendAll(gameObject, "OnPhotonSerializeView", new PhotonStream(false, data), new PhotonMessageInfo { sender = sender });
     }
 }
 
@@ -131,7 +129,7 @@ public static class PhotonNetwork
     static bool hooked;
 
     public static bool connected { get; private set; }
-    public static bool connecting { get; private set; }
+    static bool connecting;
     public static PhotonPlayer player { get; private set; } = new PhotonPlayer(-1, string.Empty, true);
     public static Room room { get; private set; }
     public static PhotonPlayer[] otherPlayers { get { return others.ToArray(); } }
@@ -181,7 +179,7 @@ public static class PhotonNetwork
     public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
     {
         if (!connected || room != null) return false;
-        Join(new Room { Name = roomName ?? Guid.NewGuid().ToString(), MaxPlayers = roomOptions == null ? 0 : roomOptions.MaxPlayers });
+        Join(new Room { MaxPlayers = roomOptions == null ? 0 : roomOptions.MaxPlayers });
         Later("OnCreatedRoom");
         Later("OnJoinedRoom");
         return true;
@@ -250,7 +248,7 @@ public static class PhotonNetwork
             v.ownerId = owner;
         });
         PhotonView view = go.GetComponent<PhotonView>();
-        Engine.SendAll(go, "OnPhotonInstantiate", new PhotonMessageInfo { sender = player, photonView = view });
+        Engine.SendAll(go, "OnPhotonInstantiate", new PhotonMessageInfo { sender = player });
         return go;
     }
 

@@ -24,10 +24,10 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 
         /// <summary>While above 0, new GameObjects are prefabs: outside the scene, with no messages.</summary>
-        public static int BuildingAssets;
+        internal static int BuildingAssets;
         /// <summary>While above 0 (a scene or copy being built), Awake and OnEnable wait.</summary>
-        public static int Loading;
-        public static int frameCount;
+        internal static int Loading;
+        internal static int frameCount;
         /// <summary>Every exception that a message or coroutine threw, as Unity logs them.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
         /// <summary>Runs at the start of every frame: what the plug-ins' own hidden objects do.</summary>
@@ -177,7 +177,7 @@ namespace UnityEngine
         }
 
         /// <summary>Awake and OnEnable for every active behaviour under the given roots, once built.</summary>
-        public static void WakeAll(IEnumerable<GameObject> roots)
+        internal static void WakeAll(IEnumerable<GameObject> roots)
         {
             foreach (GameObject g in roots)
                 if (g.activeInHierarchy) WakeTree(g);
@@ -192,7 +192,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message by name (private ones too) when the component has it; false when it has none.</summary>
-        public static bool Send(Component target, string method, params object[] args)
+        internal static bool Send(Component target, string method, params object[] args)
         {
             MethodInfo info = Find(target.GetType(), method, args.Length);
             if (info == null) return false;
@@ -352,7 +352,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name;
-        public int buildIndex;
     }
 
     public static class SceneManager
@@ -383,7 +382,7 @@ namespace UnityEngine.SceneManagement
                 return;
             }
             Engine.ClearScene();
-            active = new Scene { name = scenes[index].Key, buildIndex = index };
+            active = new Scene { name = scenes[index].Key };
             Engine.Loading++;
             try { scenes[index].Value(); } finally { Engine.Loading--; }
             Engine.WakeAll(Engine.objects.FindAll(g => g.transform.parent == null));
