@@ -204,6 +204,11 @@ public class Controller : Photon.MonoBehaviour
 
     public void GetOutCar()
     {
+        // The get-out button is never hidden: a press while walking does nothing.
+        if (CarIn == null)
+        {
+            return;
+        }
         CarIn.GetOut(CarSlot + 1);
         transform.position = CarIn.OutSlots[CarSlot].position;
         Driving = false;

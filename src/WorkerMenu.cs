@@ -14,6 +14,7 @@ public class WorkerMenu : Photon.MonoBehaviour
     public bool connected;
     public int RandomCount;
     bool trying;
+    IEnumerator retry;
 
     void Start()
     {
@@ -42,6 +43,11 @@ public class WorkerMenu : Photon.MonoBehaviour
     public void StopTry()
     {
         trying = false;
+        // A new search must not run beside the old one's pending retry.
+        if (retry != null)
+        {
+            StopCoroutine(retry);
+        }
         if (PhotonNetwork.room != null)
         {
             PhotonNetwork.LeaveRoom();
@@ -57,7 +63,8 @@ public class WorkerMenu : Photon.MonoBehaviour
         RandomCount--;
         if (RandomCount > 0)
         {
-            StartCoroutine(TryAgain());
+            retry = TryAgain();
+            StartCoroutine(retry);
         }
         else
         {

@@ -173,6 +173,9 @@ public class FightTests : Play
         CarGround car = Get<CarGround>("Car");
         Assert.True(car.Scaler1.localScale.x > 0.9f);
         Assert.Equal(car.GetComponent<CarDrive>(), Engine.SceneObjects().First(g => g.GetComponent<CarCover>()).GetComponent<CarCover>().myCar);
+        Vector3 walking = Me.transform.position;
+        Run("press MyGameCanvas GetOutOfCar", "frames 1");
+        Assert.Equal(walking, Me.transform.position);
         Run("press Car GetIn 1", "frames 1");
         Assert.True(Me.controller.Driving);
         Assert.True(Active("Pedals"));

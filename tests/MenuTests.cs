@@ -88,7 +88,10 @@ public class MenuTests : Play
         Assert.Equal("Play", Menu.Texts[0].text);
         Run("seconds 50");
         Assert.Equal("Menu", Scene());
-        Run("press MenuEngine StartMatch", "seconds 40");
+        // Cancelled and started again within 3 s: one chain of tries, not the old retry beside it.
+        Run("press MenuEngine StartMatch", "seconds 1", "press MenuEngine StartMatch", "press MenuEngine StartMatch", "seconds 4.5");
+        Assert.Equal(13, Get<WorkerMenu>("MenuEngine").RandomCount);
+        Run("seconds 35.5");
         Assert.Equal("Menu", Scene());
         Run("seconds 6");
         Assert.Equal("Game", Scene());
