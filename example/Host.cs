@@ -93,6 +93,11 @@ public class Host
             string[] p = value.Split(',');
             return new Vector3(F(p[0]), F(p[1]), F(p[2]));
         }
+        if (type == typeof(Vector2))
+        {
+            string[] p = value.Split(',');
+            return new Vector2(F(p[0]), F(p[1]));
+        }
         return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
 

@@ -118,6 +118,10 @@ public static class Prefabs
         pb.playerAnimator.runtimeAnimatorController = dance.standart;
 
         GameObject pivot = Obj("CamPivot", p).At(0, 1.7f, 0);
+        // The compass rides with the player's view, so it turns from the player toward the circle.
+        GameObject compass = Obj("Compass", pivot);
+        compass.Add<Compass>();
+        Obj("CompassArrow", compass, false);
         GameObject cam = Obj("PlayerCamera", pivot, tag: "MainCamera");
         Camera camera = cam.Add<Camera>();
         camera.fieldOfView = 75f;

@@ -38,12 +38,13 @@ public static class Scenes
         Obj("MenuCam", cams).Add<Camera>();
         Obj("MatchCam", cams, false).Add<Camera>();
         menu.CamSelector = cams.transform;
-        menu.Layers = Each(4, i => Ui(new[] { "SettingsLayer", "NameLayer", "AboutLayer", "ErrorLayer" }[i], canvas, false).transform);
+        // The name field is the name layer: SubmitName closes it with the other layers.
+        menu.Layers = Each(4, i => Ui(new[] { "SettingsLayer", "NameField", "AboutLayer", "ErrorLayer" }[i], canvas, false).transform);
         menu.ErrorText = Label("ErrorText", menu.Layers[3].gameObject);
         GameObject chars = Obj("Chars");
         for (int i = 0; i < Prefabs.Characters; i++) Obj("Char" + i, chars, false);
         menu.Chars = chars.transform;
-        menu.NameField = Ui("NameField", canvas, false);
+        menu.NameField = menu.Layers[1].gameObject;
         menu.NamePicker = Ui("NamePicker", menu.NameField).Add<InputField>();
         menu.QualitySlider = Ui("QualitySlider", menu.Layers[0].gameObject).Add<Slider>();
         menu.QualityInfo = Label("QualityInfo", menu.Layers[0].gameObject);
@@ -302,10 +303,6 @@ public static class Scenes
         bigMap.TargetCircleUI = Ui("BigTargetCircleUI", co.BigMap).transform;
         bigMap.ElectricCirle = big.transform;
         bigMap.ElectricCircleUI = Ui("BigElectricCircleUI", co.BigMap).transform;
-
-        GameObject compass = Obj("Compass");
-        compass.Add<Compass>();
-        Obj("CompassArrow", compass, false);
 
         Effects();
     }

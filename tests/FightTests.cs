@@ -115,18 +115,18 @@ public class FightTests : Play
     {
         EnterGame();
         Vector3 start = Me.transform.position;
-        Canvas.Walker(new Vector2(0, 1));
+        Run("press MyGameCanvas Walker 0,1");
         Run("seconds 1");
         Assert.Equal(5f, Vector3.Distance(start, Me.transform.position), 1);
         Run("press MyGameCanvas Run");
-        Canvas.Walker(new Vector2(0, 0));
+        Run("press MyGameCanvas Walker 0,0");
         Assert.Equal(1f, Me.yAxis);
         Assert.Equal(Color.green, Canvas.RunIcon.color);
         Run("press MyGameCanvas CheckRun", "press MyGameCanvas Crouch", "frames 2");
         Assert.True(Me.crouch);
         Assert.Equal("Crouch1", Canvas.Croucht.texture.name);
         Run("press MyGameCanvas Inventory");
-        Canvas.Walker(new Vector2(1, 1));
+        Run("press MyGameCanvas Walker 1,1");
         Assert.Equal(0f, Me.xAxis);
         Assert.Equal(Vector3.one, Canvas.InventoryLayer.localScale);
         Run("press MyGameCanvas Jump", "frames 3");
@@ -230,7 +230,7 @@ public class FightTests : Play
         Assert.True(Active("DanceButton"));
         Run("press MyGameCanvas StartDancing", "frames 1");
         Assert.Equal("Dance", Me.playerAnimator.runtimeAnimatorController.name);
-        Canvas.Walker(new Vector2(0, 1));
+        Run("press MyGameCanvas Walker 0,1");
         Run("frames 2");
         Assert.Equal("Standart", Me.playerAnimator.runtimeAnimatorController.name);
         Assert.False(Me.GetComponent<DanceAnimator>().dancing);

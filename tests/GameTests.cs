@@ -96,6 +96,8 @@ public class GameTests : Play
         Assert.True(big.localScale.x < 400f);
         Assert.Equal(98f, Me.life);
         Assert.True(Active("CompassArrow"));
+        Vector3 toCircle = target.position - Me.transform.position;
+        Assert.Equal((System.Math.Atan2(toCircle.x, toCircle.z) * 180 / System.Math.PI + 360) % 360, Find("Compass").transform.eulerAngles.y, 1.0);
         Run("trigger enter TargetCircle " + Me.name, "trigger enter ElectricCircle " + Me.name, "frames 1");
         Assert.True(Me.InSafe);
         Assert.False(Active("CompassArrow"));
@@ -186,7 +188,7 @@ public class GameTests : Play
         Assert.Equal(-1, Canvas.Bag[0]);
         Me.life = 30f;
         Run("press MyGameCanvas UseItem 1", "seconds 1");
-        Canvas.Walker(new Vector2(0, 1));
+        Run("press MyGameCanvas Walker 0,1");
         Run("seconds 4");
         Assert.Equal(30f, Me.life);
         Assert.Equal(0, Canvas.Bag[1]);

@@ -37,6 +37,7 @@ public class MenuTests : Play
         Assert.Equal("Ali", PlayerPrefs.GetString("NickName"));
         Assert.Equal("Ali", Menu.Texts[4].text);
         Assert.Equal("0 SP", Menu.Texts[5].text);
+        Assert.False(Active("NameField"));
         Run("set NamePicker InputField.text ", "press MenuEngine SubmitName");
         Assert.Matches("^Player[0-9]{1,3}$", PlayerPrefs.GetString("NickName"));
     }
