@@ -88,8 +88,8 @@ CarGround myground;
 		// positive torque.
 		RL.brakeTorque = ((BrakePower*BrakeInput)*-1) * Time.deltaTime;
 		RR.brakeTorque = ((BrakePower*BrakeInput)*-1) * Time.deltaTime;
-        RL.brakeTorque = ((BrakePower*BrakeInput)*-1) * Time.deltaTime;
-		RR.brakeTorque = ((BrakePower*BrakeInput)*-1) * Time.deltaTime;
+        FL.brakeTorque = ((BrakePower*BrakeInput)*-1) * Time.deltaTime;
+		FR.brakeTorque = ((BrakePower*BrakeInput)*-1) * Time.deltaTime;
         }
         else
         {
@@ -97,8 +97,8 @@ CarGround myground;
         // is set.
         RL.brakeTorque = ((BrakePower*handbrakeInput)*10) * Time.deltaTime;
 		RR.brakeTorque = ((BrakePower*handbrakeInput)*10) * Time.deltaTime;
-        RL.brakeTorque = ((BrakePower*handbrakeInput)*10) * Time.deltaTime;
-		RR.brakeTorque = ((BrakePower*handbrakeInput)*10) * Time.deltaTime;
+        FL.brakeTorque = ((BrakePower*handbrakeInput)*10) * Time.deltaTime;
+		FR.brakeTorque = ((BrakePower*handbrakeInput)*10) * Time.deltaTime;
         }
 
 		FL.steerAngle = SteerInput*SteerAngle;

@@ -181,6 +181,9 @@ public class ControlObject : Photon.MonoBehaviour
     private float ScreenCount;
     private float ScreenStarter;
     private bool UsingPills;
+    // The running waits, so that a cancel stops the very one that a use started.
+    private IEnumerator HealthWait;
+    private IEnumerator PillWait;
     private float pillCounter;
     private int AliveCount;
     private bool MapOpened;
@@ -1037,20 +1040,25 @@ public class ControlObject : Photon.MonoBehaviour
             UsingHealthCare = true;
             ScreenCount = 0f;
             ScreenStarter = 4f;
-            StartCoroutine(HealthCount(UseId));
+            HealthWait = HealthCount(UseId);
+            StartCoroutine(HealthWait);
         }
         if (Bag[UseId] == 1)
         {
             UsingPills = true;
             ScreenCount = 0f;
             ScreenStarter = 2f;
-            StartCoroutine(PillCount(UseId));
+            PillWait = PillCount(UseId);
+            StartCoroutine(PillWait);
         }
     }
 
     private void cancelPills()
     {
-        StopCoroutine(PillCount(-1));
+        if (PillWait != null)
+        {
+            StopCoroutine(PillWait);
+        }
         HealthExpectBar.fillAmount = 0f;
         CounterImage.fillAmount = 0f;
         UsingPills = false;
@@ -1074,6 +1082,8 @@ public class ControlObject : Photon.MonoBehaviour
             ItemPics[UseId].texture = nllTexture;
             pillCounter = Mathf.Min(pillCounter + 30f, 60f);
             pillEffect = true;
+            // A second pill adds to the counter; one repeat heals for both.
+            CancelInvoke();
             InvokeRepeating("PillMe", 1f, 3f);
             UsingPills = false;
         }
@@ -1081,7 +1091,10 @@ public class ControlObject : Photon.MonoBehaviour
 
     public void cancelHealth()
     {
-        StopCoroutine(HealthCount(-1));
+        if (HealthWait != null)
+        {
+            StopCoroutine(HealthWait);
+        }
         HealthExpectBar.fillAmount = 0f;
         CounterImage.fillAmount = 0f;
         UsingHealthCare = false;
@@ -1265,7 +1278,7 @@ public class ControlObject : Photon.MonoBehaviour
 
     public void DropHelmet()
     {
-        photonView.RPC("drophelmetRPC", PhotonTargets.MasterClient, myPlayerBehav.HelmetLive, myManController.transform.position);
+        photonView.RPC("drophelmetRPC", PhotonTargets.MasterClient, myPlayerBehav.HelmetLive, myManController.transform.position, myPlayerBehav.HelmetMultipler);
         myManController.HelmetOff();
         myPlayerBehav.HelmetLive = 0f;
         helmetLive.fillAmount = 0f;
@@ -1274,9 +1287,10 @@ public class ControlObject : Photon.MonoBehaviour
     }
 
     [PunRPC]
-    private void drophelmetRPC(float live, Vector3 pos)
+    private void drophelmetRPC(float live, Vector3 pos, float level)
     {
-        GameObject helmet = PhotonNetwork.InstantiateSceneObject(ItemList[10 + Mathf.FloorToInt(myPlayerBehav.HelmetMultipler)].name, pos, Quaternion.identity, 0, null);
+        // The level comes with the call: the master client's own helmet is not the dropped one.
+        GameObject helmet = PhotonNetwork.InstantiateSceneObject(ItemList[10 + Mathf.FloorToInt(level)].name, pos, Quaternion.identity, 0, null);
         helmet.GetComponent<ItemGround>().HelmetLiver(live);
     }
 

@@ -39,6 +39,9 @@ public class FuelTimer : MonoBehaviour {
 		}
 		LiveText.text="x "+Lives.ToString();
 		PlayerPrefs.SetInt("Lives",Lives);
+		// The saved life is counted from now on, so a restart does not count its block again.
+		PlayerPrefs.SetFloat("LastHour",DateTime.Now.Hour);
+		PlayerPrefs.SetFloat("LastMin",DateTime.Now.Minute);
 	}
 	void CheckTime(){
 		// No saved timestamp means a first run, so the player starts with full lives.
@@ -97,20 +100,21 @@ public class FuelTimer : MonoBehaviour {
 							if(Lives>Maxlives){
 								Lives=Maxlives;
 							}
-							PlayerPrefs.SetInt("Lives",Lives);
-							LiveText.text="x "+Lives.ToString();
 						}
 					}
 				}
 			}
+			PlayerPrefs.SetInt("Lives",Lives);
+			LiveText.text="x "+Lives.ToString();
 			
 			
-			// The current time is saved as the new reference on every start.
+			// The start of the running countdown is saved as the new reference on every start
+			// (the minutes may go below 0), so a restart keeps its progress.
 			PlayerPrefs.SetFloat("LastYear",DateTime.Now.Year);
 			PlayerPrefs.SetFloat("LastMonth",DateTime.Now.Month);
 			PlayerPrefs.SetFloat("LastDay",DateTime.Now.Day);
 			PlayerPrefs.SetFloat("LastHour",DateTime.Now.Hour);
-			PlayerPrefs.SetFloat("LastMin",DateTime.Now.Minute);
+			PlayerPrefs.SetFloat("LastMin",DateTime.Now.Minute-(40*60-LeftTime)/60);
 		}
 	}
 

@@ -94,7 +94,7 @@ public class ItemGround : Photon.MonoBehaviour {
 	}
 	void OnTriggerExit(Collider col){
 		if(once){
-			if(col.gameObject.tag=="Player" || col.gameObject.tag=="WaitingPlayer"){
+			if(col.transform==Player){
 				once=false;
 				Player=null;
 				if(GetComponent<ItemGroundIcon>()){

@@ -187,6 +187,9 @@ public class MenuEngine : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("QualityLimit") < qual) {
 			QualityInfo.text = "Your device does not support this quality level.";
 			QualityInfo.color = Color.red;
+		} else if (QualityInfo.color == Color.red) {
+			QualityInfo.text = string.Empty;
+			QualityInfo.color = Color.white;
 		}
 		if(qual==0)
 		{
@@ -393,6 +396,10 @@ public class MenuEngine : MonoBehaviour {
 	IEnumerator CancelText()
 	{
 		yield return new WaitForSeconds (0.5f);
+		// A cancel within the wait keeps the Play label.
+		if (!Matching) {
+			yield break;
+		}
 		Texts [0].gameObject.SetActive (true);
 		Texts [0].text = "Cancel";
 		MatchBackGround.SetActive (true);

@@ -49,6 +49,8 @@ public class ReklamInterstitial : MonoBehaviour
     public void HandleAdClosed(object sender,System.EventArgs args)
     {
         GameObject.Find("ADSPanel_1").gameObject.transform.GetChild(0).gameObject.SetActive(false);
+        // The shown ad is released before the next one replaces it.
+        reklamObjesi.Destroy();
         // Requesting again here keeps an ad ready for the next Show.
         ReqReklam();
     }

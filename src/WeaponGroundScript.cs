@@ -65,9 +65,8 @@ public class WeaponGroundScript : Photon.MonoBehaviour
     {
         if (once)
         {
-            // Exit of any Player or WaitingPlayer collider removes the prompt, not only the stored
-            // Player's.
-            if (col.gameObject.tag == "Player" || col.gameObject.tag == "WaitingPlayer")
+            // Only the stored Player leaving removes the prompt.
+            if (col.transform == Player)
             {
                 once = false;
                 Player = null;

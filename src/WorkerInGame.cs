@@ -92,7 +92,7 @@ public class WorkerInGame : Photon.MonoBehaviour
     }
 
     /// <summary>
-    /// The six values must be read back in the same order and with the same types as they are sent.
+    /// The seven values must be read back in the same order and with the same types as they are sent.
     /// Otherwise the casts on the reading side fail or assign values to the wrong fields.
     /// </summary>
     void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
@@ -105,6 +105,7 @@ public class WorkerInGame : Photon.MonoBehaviour
             stream.SendNext(CircleTarget.transform.localScale);
             stream.SendNext(CircleBig.transform.localPosition);
             stream.SendNext(CircleBig.transform.localScale);
+            stream.SendNext(stage);
         }
         else
         {
@@ -114,6 +115,16 @@ public class WorkerInGame : Photon.MonoBehaviour
             VectorArgs[1] = (Vector3)stream.ReceiveNext();
             VectorArgs[2] = (Vector3)stream.ReceiveNext();
             VectorArgs[3] = (Vector3)stream.ReceiveNext();
+            // Only the master client runs SetCircle: a new stage takes its damage step here and
+            // clears the own player's safe state as it does there.
+            float sentStage = (float)stream.ReceiveNext();
+            if (sentStage != stage)
+            {
+                stage = sentStage;
+                mySafe.Multipler = stage - 1;
+                CircleTarget.GetComponent<CapsuleCollider>().enabled = false;
+                StartCoroutine(OutSafe());
+            }
         }
     }
 

@@ -20,7 +20,8 @@ public class h002_swing : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        r = 1;
+        // About one degree a frame at 60 frames a second, whatever the frame rate.
+        r = 60 * Time.deltaTime;
         r += rSpeed * Time.deltaTime;
         // button 1 turns until z > 0.25 (≈29°), button 0 back until z < -0.2 (≈-23°).
         if (transform.rotation.z < feu && button == 1)

@@ -176,7 +176,7 @@ public class GameTests : Play
     }
 
     [Fact]
-    public void AHealthKitHealsToEightyFiveAndMovingCancelsHealing()
+    public void AHealthKitHealsToEightyFivePillsHealOverTimeAndMovingCancelsBoth()
     {
         EnterGame();
         Run("seconds 10");
@@ -192,6 +192,26 @@ public class GameTests : Play
         Run("seconds 4");
         Assert.Equal(30f, Me.life);
         Assert.Equal(0, Canvas.Bag[1]);
+        // A cancelled wait ends: a new use within its 4 s heals only after its own.
+        Run("press MyGameCanvas Walker 0,0", "frames 1", "press MyGameCanvas UseItem 1", "seconds 1");
+        Run("press MyGameCanvas Walker 0,1", "frames 1", "press MyGameCanvas Walker 0,0", "frames 1");
+        Run("press MyGameCanvas UseItem 1", "seconds 3.5");
+        Assert.Equal(30f, Me.life);
+        Run("seconds 0.6");
+        Assert.Equal(70f, Me.life);
+        // The same for pills; a second pill while they work adds no second repeat.
+        Grab("Pills(Clone)");
+        Grab("Pills(Clone)");
+        Assert.Equal(new[] { 1, 1, -1 }, Canvas.Bag);
+        Run("press MyGameCanvas UseItem 0", "seconds 1");
+        Run("press MyGameCanvas Walker 0,1", "frames 1", "press MyGameCanvas Walker 0,0", "frames 1");
+        Run("press MyGameCanvas UseItem 0", "seconds 1.5");
+        Assert.Equal(1, Canvas.Bag[0]);
+        Run("seconds 0.6", "press MyGameCanvas UseItem 1", "seconds 2.1");
+        Assert.Equal(-1, Canvas.Bag[1]);
+        Me.life = 30f;
+        Run("seconds 3");
+        Assert.InRange(Me.life, 34f, 35f);
     }
 
     [Fact]
@@ -231,6 +251,9 @@ public class GameTests : Play
         Assert.Equal(0.8f, Canvas.helmetLive.fillAmount, 3);
         Canvas.DropHelmet();
         Assert.Equal(20f, Engine.SceneObjects().Last(g => g.name == "Helmet2(Clone)").GetComponent<ItemGround>().HelmetLive);
+        // Another player's drop keeps its own level.
+        Run("net rpc MyGameCanvas drophelmetRPC 50 3,0,3 3.0");
+        Assert.Equal(50f, Engine.SceneObjects().Single(g => g.name == "Helmet3(Clone)" && g.transform.position == new Vector3(3, 0, 3)).GetComponent<ItemGround>().HelmetLive);
         Canvas.WearHelmet(1, 10f);
         Me.HitbyPlayer(2, 10f, 2f);
         Assert.Equal(0f, Me.HelmetMultipler);

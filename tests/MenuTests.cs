@@ -157,6 +157,25 @@ public class MenuTests : Play
         Assert.Equal(3, fuel.Lives);
         Assert.Equal("x 3", fuel.LiveText.text);
         Assert.Matches("^\\+1 29:[0-9]+$", fuel.TimeText.text);
+        // Back 25 minutes later, the countdown goes on from where it was.
+        PlayerPrefs.SetFloat("LastMin", PlayerPrefs.GetFloat("LastMin") - 25);
+        Launch(PrefsFile);
+        Run("frames 1");
+        fuel = Get<FuelTimer>("MenuEngine");
+        Assert.InRange(fuel.LeftTime, 240f, 300f);
+        // A life earned while playing is not counted again at the next start.
+        Run("seconds 301");
+        Assert.Equal(4, PlayerPrefs.GetInt("Lives"));
+        PlayerPrefs.SetFloat("LastMin", PlayerPrefs.GetFloat("LastMin") - 10);
+        Launch(PrefsFile);
+        Run("frames 1");
+        Assert.Equal(4, Get<FuelTimer>("MenuEngine").Lives);
+        // Three hours on, the full lives are saved.
+        PlayerPrefs.SetFloat("LastHour", PlayerPrefs.GetFloat("LastHour") - 3);
+        Launch(PrefsFile);
+        Run("frames 1");
+        Assert.Equal(5, PlayerPrefs.GetInt("Lives"));
+        Assert.Equal("x 5", Get<FuelTimer>("MenuEngine").LiveText.text);
         Run("key q", "frames 1");
         Assert.False(PlayerPrefs.HasKey("Lives"));
     }

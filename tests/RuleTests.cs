@@ -124,6 +124,7 @@ public class RuleTests : Play
         car.Awd = true;
         Run("frames 1");
         Assert.Equal(20000f * 0.5f * dt, car.RR.brakeTorque, 1);
+        Assert.Equal(20000f * 0.5f * dt, car.FL.brakeTorque, 1);
         Assert.Equal(30000f * dt, car.FL.motorTorque, 1);
         car.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 120f / 3.2f);
         Run("frames 1");

@@ -58,6 +58,14 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
+        /// <summary>Releases the ad: it shows no more and raises nothing.</summary>
+        public void Destroy()
+        {
+            loaded = false;
+            OnAdLoaded = null;
+            OnAdClosed = null;
+        }
+
         public void Show()
         {
             if (!loaded) return;
